@@ -213,6 +213,7 @@ public class Planning : MonoBehaviour
                         if (Input.GetMouseButtonDown(0))
                         {
                             //Activate the comment with the input field
+                            comment = hit.collider.transform;
                             ActivateComment();
                         }
                     }

@@ -30,7 +30,7 @@ public class TreeSeason : MonoBehaviour
     /// </summary>
     public void SetSeason()
     {
-        switch (SeasonControl.CurrentSeason)
+        switch ((TimeSeason)SeasonControl.CurrentSeason)
         {
             case TimeSeason.Spring:
                 treeMaterial.color = springColor;
