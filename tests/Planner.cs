@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,16 +37,30 @@ public static class Planner
     }
 
     /// <summary>
+    /// The lines of each `show` in the output.
+    /// </summary>
+    public static string[][] Shows(string output) =>
+        output.Split("scenes: ").Skip(1).Select(show => ("scenes: " + show).Split('\n')).ToArray();
+
+    /// <summary>
     /// The lines of a `show` typed after the commands.
     /// </summary>
-    public static string[] Show(string commands)
-    {
-        string output = Run(commands + "\nshow\n");
-        return output.Substring(output.LastIndexOf("scenes: ")).Split('\n');
-    }
+    public static string[] Show(string commands) => Shows(Run(commands + "\nshow\n")).Last();
+
+    public static string[] Lines(string[] show, string start) => show.Where(line => line.StartsWith(start)).ToArray();
 
     /// <summary>
     /// The line of the object at this path, or null when it isn't shown.
     /// </summary>
-    public static string Line(string[] show, string path) => show.FirstOrDefault(line => line.StartsWith(path + " ["));
+    public static string Line(string[] show, string path) => Lines(show, path + " [").FirstOrDefault();
+
+    public static string Text(string[] show, string path) => Line(show, path).Split(" text=")[1];
+
+    public static string Counter(string[] show, string name) => Text(show, "Canvas/Counter/" + name);
+
+    public static Vector3 Position(string line)
+    {
+        float[] n = line.Substring(line.IndexOf("] (") + 3).Split(')')[0].Split(", ").Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+        return new Vector3(n[0], n[1], n[2]);
+    }
 }
