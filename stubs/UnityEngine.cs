@@ -30,28 +30,26 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Clone(original, null);
+            return Clone(original, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Clone(original, position);
-            (copy as GameObject ?? (copy as Component).gameObject).transform.rotation = rotation;
-            return copy;
+            return Clone(original, position, rotation);
         }
 
         /// <summary>
         /// Copies the whole hierarchy with its components and their field values; references and
         /// event listeners that point inside it point at the copy's counterparts.
         /// </summary>
-        static T Clone<T>(T original, Vector3? position) where T : Object
+        static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             copy.name = source.name + "(Clone)";
             copy.transform.localPosition = position ?? source.transform.position;
-            copy.transform.localRotation = source.transform.rotation;
+            copy.transform.rotation = rotation ?? source.transform.rotation;
             foreach (Component component in map.Values.OfType<Component>())
             {
                 for (Type type = component.GetType(); type != typeof(Component); type = type.BaseType)
@@ -100,9 +98,6 @@ namespace UnityEngine
         {
             Engine.doomed.Add((obj, Engine.time + t));
         }
-
-        public override bool Equals(object other) => base.Equals(other);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public sealed class GameObject : Object
@@ -530,8 +525,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, B, D, S, W, X, Z, Space, Return, Escape, Delete, Insert, KeypadEnter, KeypadPlus, KeypadMinus,
-        UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1, Mouse2
+        A, B, D, S, W, X, Z, Space, Return, Escape, Delete, Insert, KeypadEnter, KeypadPlus, KeypadMinus,
+        UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1
     }
 
     public static class Input
@@ -597,7 +592,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Confined }
 
     public static class Cursor
     {
