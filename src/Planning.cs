@@ -57,8 +57,7 @@ public class Planning : MonoBehaviour
     bool playerPlacerActive = false;
 
     /// <summary>
-    /// Polled every frame in Update. DestroyObjectPlacer resets it only after it has destroyed an
-    /// existing placer.
+    /// Polled every frame in Update. DestroyObjectPlacer resets it, whether or not a placer existed.
     /// </summary>
     public static bool destroyObjectPlacer;
 
@@ -516,6 +515,9 @@ public class Planning : MonoBehaviour
 
     void SelectObjectPlacer(int selectedObject)
     {
+        // The planning mode is kept with the index, so the same index in the other mode is another
+        // selection.
+        selectedBuilding = ModeSwitch.ActivePlanningMode * 100 + selectedObject;
         //Get the first building from BuildingTypes.cs script (which depends on the pressed left panel button) and look for a corresponding building prefab with the same name in the building prefab list
         if (ModeSwitch.ActivePlanningMode == 1)
         {
@@ -559,7 +561,7 @@ public class Planning : MonoBehaviour
                 InstantiateObjectPlacer();
             }
         }
-        else if (selectedObject != lastSelectedBuilding) //If you change to another building, destroy the last building and create a new one
+        else if (selectedBuilding != lastSelectedBuilding || objectPlacer == null) //If you change to another building, or the placer is gone, destroy the last building and create a new one
         { 
             if (objectPlacer != null)
             {
@@ -614,9 +616,8 @@ public class Planning : MonoBehaviour
         if (objectPlacer != null)
         {
             Destroy(objectPlacer);
-            // The flag is cleared only when a placer was actually destroyed.
-            destroyObjectPlacer = false;
         }
+        destroyObjectPlacer = false;
     }
 
     //When clicked instantiate a building prefab, that corresponds to the active building placer

@@ -87,14 +87,17 @@ public class JobTests
     [Fact]
     public void VegetationIsPlantedAndItsRemovalTakesTheCountBack()
     {
-        string[][] shows = Shows(Run(City + "ui Plan\nui Vegetation\nui Vegetation1\nframes 10\nmouse 960 540\nkey Mouse0\nmouse 700 540\nkey Mouse0\nshow\n"
-            + "ui Demolish\nmouse 960 540\nkey Mouse0\nshow\n"));
-        string[] trees = Lines(shows[0], "VegetationPrefab01(Clone)(Clone) [NewTree]");
+        string[][] shows = Shows(Run(City + "ui Plan\nui Building1\nframes 10\nui Vegetation\nframes 10\nmouse 960 540\nkey Mouse0\nshow\n"
+            + "ui Vegetation1\nframes 10\nkey Mouse0\nmouse 700 540\nkey Mouse0\nshow\nui Demolish\nmouse 960 540\nkey Mouse0\nshow\n"));
+        // With no vegetation chosen yet, the building placer is gone and nothing is planted.
+        Assert.Null(Line(shows[0], "BuildingPrefab01(Clone)"));
+        Assert.Equal("\"0\"", Counter(shows[0], "TreesPlanted"));
+        string[] trees = Lines(shows[1], "VegetationPrefab01(Clone)(Clone) [NewTree]");
         Assert.StartsWith("VegetationPrefab01(Clone)(Clone) [NewTree] (0.00, 0.00, 0.00)", trees[0]);
         Assert.StartsWith("VegetationPrefab01(Clone)(Clone) [NewTree] (-157.25, 0.00, 0.00)", trees[1]);
-        Assert.Equal("\"2\"", Counter(shows[0], "TreesPlanted"));
-        Assert.Single(Lines(shows[1], "VegetationPrefab01(Clone)(Clone) [NewTree]"));
-        Assert.Equal("\"1\"", Counter(shows[1], "TreesPlanted"));
+        Assert.Equal("\"2\"", Counter(shows[1], "TreesPlanted"));
+        Assert.Single(Lines(shows[2], "VegetationPrefab01(Clone)(Clone) [NewTree]"));
+        Assert.Equal("\"1\"", Counter(shows[2], "TreesPlanted"));
     }
 
     [Fact]
