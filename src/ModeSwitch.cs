@@ -63,14 +63,19 @@ public class ModeSwitch : MonoBehaviour
         {
             ActiveMode = 2;
             PlanButtons.SelectedPlan = 0;
-            // Building is preselected only when no tool was saved on the last exit.
+            // Building is preselected when no tool was saved on the last exit; otherwise the saved
+            // tool comes back, demolition through DemolishMode.
             if (lastActivePlanningMode == 0)
             {
                 ActivePlanningMode = 1;
-                if (ActivePlanningMode == 3)
-                {
-                    DemolishMode();
-                }
+            }
+            else if (lastActivePlanningMode == 3)
+            {
+                DemolishMode();
+            }
+            else
+            {
+                ActivePlanningMode = lastActivePlanningMode;
             }
             viewModeButton.interactable = false;
         }

@@ -37,6 +37,7 @@ public class Screenshot : MonoBehaviour
             RenderTexture.active = sCamera.targetTexture;
             screenshot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0);
             byte[] bytes = screenshot.EncodeToJPG();
+            Destroy(screenshot);
 
             // Writes one file per camera in array order, Screenshot0.jpg, Screenshot1.jpg and so
             // on, to the working directory, replacing earlier files.

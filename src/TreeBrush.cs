@@ -114,10 +114,10 @@ public class TreeBrush : MonoBehaviour
                     waitTime = treeBrushRate;
                 }
             }
-            if (Input.GetMouseButtonUp(0))
-            {
-                ModeSwitch.cursorOverUI = false;
-            }
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+            ModeSwitch.cursorOverUI = false;
         }
     }
 

@@ -21,9 +21,8 @@ public class TreeTileVisibility : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             child = transform.GetChild(i);
-            // After each pass, this field holds the last child's distance to the camera.
-            treeVisibilityDistance = Vector3.Distance(child.transform.position, playerCamera.transform.position);
-            if (treeVisibilityDistance < 1500)
+            float distance = Vector3.Distance(child.transform.position, playerCamera.transform.position);
+            if (distance < treeVisibilityDistance)
             {
                 if (!child.gameObject.activeInHierarchy)
                 {

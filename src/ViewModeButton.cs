@@ -30,7 +30,7 @@ public class ViewModeButton : MonoBehaviour
             ModeSwitch.firstPersonMode = true;
             if(ModeSwitch.ActiveMode == 2)
             {
-                i = 0;
+                ModeSwitch.firstPersonMode = false;
             }
             else
             {
